@@ -20,7 +20,9 @@ public class AIUtilities : MonoBehaviour {
  
     public void MoveWithScale(GameObject gameobjectToMove, Vector3 startPos , Vector3 stopPos)
     {
-        
+        gameobjectToMove.transform.position = startPos;
+        LeanTween.move(gameobjectToMove, stopPos, 0.5f).setEase(LeanTweenType.linear);
+        Anim(gameobjectToMove);
     }
  
  
@@ -38,25 +40,19 @@ public class AIUtilities : MonoBehaviour {
  
     public void _CreateAnimation(GameObject _Go)
     {
-        var previousScale = _Go.transform.localScale.x;
+        var previousScale = _Go.transform.localScale;
         Animation anim = _Go.GetComponent<Animation>();
-        // The grow and shrink curves are built from the x scale, so a non-uniform y scale is
-        // replaced by the x values.
-        AnimationCurve scaleCurveOne = AnimationCurve.Linear(0, _Go.transform.localScale.x, 0.25f, previousScale + 0.3f);
-        AnimationCurve scaleCurveTwo = AnimationCurve.Linear(0, _Go.transform.localScale.y, 0.25f, previousScale + 0.3f);
-        AnimationCurve scaleCurveThree = AnimationCurve.Linear(0.25f, _Go.transform.localScale.x, 0.5f, previousScale);
-        AnimationCurve scaleCurveFour = AnimationCurve.Linear(0.25f, _Go.transform.localScale.y, 0.5f, previousScale);
+        // Each axis grows from its own scale by 0.3 over 0.25 s and is back to it at 0.5 s.
+        AnimationCurve scaleCurveOne = AnimationCurve.Linear(0, previousScale.x, 0.25f, previousScale.x + 0.3f);
+        AnimationCurve scaleCurveTwo = AnimationCurve.Linear(0, previousScale.y, 0.25f, previousScale.y + 0.3f);
+        scaleCurveOne.AddKey(0.5f, previousScale.x);
+        scaleCurveTwo.AddKey(0.5f, previousScale.y);
  
         AnimationClip animationClip = new AnimationClip();
         animationClip.legacy = true;
  
         animationClip.SetCurve("", typeof(Transform), "localScale.x", scaleCurveOne);
         animationClip.SetCurve("", typeof(Transform), "localScale.y", scaleCurveTwo);
- 
-        // SetCurve on the same property replaces the earlier curve, so only the shrink half from
-        // 0.25 to 0.5 s remains in the clip.
-        animationClip.SetCurve("", typeof(Transform), "localScale.x", scaleCurveThree);
-        animationClip.SetCurve("", typeof(Transform), "localScale.y", scaleCurveFour);
  
  
         anim.AddClip(animationClip, "test");

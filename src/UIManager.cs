@@ -358,9 +358,8 @@ public class UIManager : MonoBehaviour
  
     /// <summary>
     /// Both the limit and the finished slots must be in 0..limit-1. Example: with limit 4 and
-    /// finishers [2, 0], the remainders are [1, 3] and 1 is appended. The removal and the append go
-    /// through the winnerList field rather than the parameter, and the list that is returned is the
-    /// parameter.
+    /// finishers [2, 0], the remainders are [1, 3] and 1 is appended to the list given, which is
+    /// returned.
     /// </summary>
     public List<int> AddRemainingNumberToList(List<int> winnerlist, int limit)
     {
@@ -371,9 +370,9 @@ public class UIManager : MonoBehaviour
         }
         for (int i = 0; i < winnerlist.Count; i++)
         {
-            RemainingNumbers.Remove(winnerList[i]);
+            RemainingNumbers.Remove(winnerlist[i]);
         }
-        winnerList.Add(RemainingNumbers[0]);
+        winnerlist.Add(RemainingNumbers[0]);
         return winnerlist;
     }
  
@@ -391,7 +390,7 @@ public class UIManager : MonoBehaviour
         }
         for (int i = 0; i < winnerlist.Count; i++)
         {
-            RemainingNumbers.Remove(winnerList[i]);
+            RemainingNumbers.Remove(winnerlist[i]);
         }
         return RemainingNumbers;
     }
@@ -420,11 +419,11 @@ public class UIManager : MonoBehaviour
                 {
                     SoundsManager.instance.PlayCheerSound();
                 }
-                else if (winnerList[1] == 0 && !isLeft)
+                else if (!isLeft && winnerList[1] == 0)
                 {
                     ScoreManager.instance.IncreaseCurrentScore(coins);
                 }
-                else if (winnerList[2] == 0 && !isLeft)
+                else if (!isLeft && winnerList[2] == 0)
                 {
                     ScoreManager.instance.IncreaseCurrentScore(coins);
                 }
@@ -675,8 +674,9 @@ public class UIManager : MonoBehaviour
  
     public void AnimationPopUpPanel(GameObject goAnim)
     {
-        // The clip is built but never attached to goAnim or played.
+        Animation anim = goAnim.GetComponent<Animation>();
         AnimationClip animationClip = new AnimationClip();
+        animationClip.legacy = true;
  
         AnimationCurve scaleCurve;
         Keyframe[] keys;
@@ -688,5 +688,7 @@ public class UIManager : MonoBehaviour
         scaleCurve = new AnimationCurve(keys);
         animationClip.SetCurve("", typeof(Transform), "localScale.x", scaleCurve);
         animationClip.SetCurve("", typeof(Transform), "localScale.y", scaleCurve);
+        anim.AddClip(animationClip, animationClip.name);
+        anim.Play(animationClip.name);
     }
 }
