@@ -8,7 +8,8 @@ using UnityEngine.UI;
 // The host's part: loads MENU, then reads one command a line from standard input and runs one frame
 // after each. METHOD [ARG...] calls the scene controller's public method, as a button or toggle would;
 // "type FIELD TEXT" types into MenuHandler's input field; "key Escape" presses the back key for one
-// frame; "wait SECONDS" runs frames for that long; "show" prints the scene.
+// frame; "wait SECONDS" runs frames for that long; "show" prints the scene. An argument that is an
+// object or a component names a scene object, as "show" prints it.
 Scenes.Boot();
 bool quit = false;
 Application.quitting += () => quit = true;
@@ -45,14 +46,25 @@ while (!quit && (line = Console.ReadLine()) != null)
                     continue;
                 }
                 method.Invoke(controller, BindingFlags.DoNotWrapExceptions, null, method.GetParameters()
-                    .Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType, CultureInfo.InvariantCulture)).ToArray(), null);
+                    .Select((p, i) => Argument(words[i + 1], p.ParameterType)).ToArray(), null);
                 break;
         }
     }
-    catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+    catch (Exception e)
     {
-        Console.WriteLine($"cannot run \"{line}\": {e.Message}");
+        // As Unity's console would, the error is shown and the game goes on.
+        Console.WriteLine($"{line}: {e.GetType().Name}: {e.Message}");
         continue;
     }
     Engine.Frame();
+}
+
+static object Argument(string word, Type type)
+{
+    if (!typeof(UnityEngine.Object).IsAssignableFrom(type))
+    {
+        return Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
+    }
+    GameObject named = Engine.objects.FirstOrDefault(o => o.name == word) ?? throw new ArgumentException("no object named " + word);
+    return type == typeof(GameObject) ? named : named.GetComponents<Component>().First(type.IsInstanceOfType);
 }
