@@ -336,6 +336,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         internal static string sceneToLoad;
         public static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
+        const float frameSeconds = 0.02f;
 
         public static void Press(KeyCode key) => keysDown.Add(key);
 
@@ -356,7 +357,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Frame(float seconds = 0.02f)
+        public static void Frame(float seconds = frameSeconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
             List<Routine> running = routines.ToList();
@@ -383,7 +384,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (float elapsed = 0; elapsed < seconds - 0.001f; elapsed += 0.02f)
+            for (float elapsed = 0; elapsed < seconds - 0.001f; elapsed += frameSeconds)
             {
                 Frame();
             }
