@@ -22,7 +22,6 @@ while (!quit && (line = Console.ReadLine()) != null)
         continue;
     }
     MonoBehaviour controller = UnityEngine.Object.FindObjectOfType<MenuHandler>() ?? (MonoBehaviour)UnityEngine.Object.FindObjectOfType<UIManager>();
-    MethodInfo method = controller.GetType().GetMethod(words[0]);
     try
     {
         switch (words[0])
@@ -40,6 +39,7 @@ while (!quit && (line = Console.ReadLine()) != null)
                 Scenes.Show();
                 break;
             default:
+                MethodInfo method = controller.GetType().GetMethod(words[0]);
                 if (method == null)
                 {
                     Console.WriteLine($"no such command on {controller.GetType().Name}: {words[0]}");
