@@ -43,16 +43,16 @@ public class AIUtilities : MonoBehaviour {
         var previousScale = _Go.transform.localScale;
         Animation anim = _Go.GetComponent<Animation>();
         // Each axis grows from its own scale by 0.3 over 0.25 s and is back to it at 0.5 s.
-        AnimationCurve scaleCurveOne = AnimationCurve.Linear(0, previousScale.x, 0.25f, previousScale.x + 0.3f);
-        AnimationCurve scaleCurveTwo = AnimationCurve.Linear(0, previousScale.y, 0.25f, previousScale.y + 0.3f);
-        scaleCurveOne.AddKey(0.5f, previousScale.x);
-        scaleCurveTwo.AddKey(0.5f, previousScale.y);
+        AnimationCurve scaleCurveX = AnimationCurve.Linear(0, previousScale.x, 0.25f, previousScale.x + 0.3f);
+        AnimationCurve scaleCurveY = AnimationCurve.Linear(0, previousScale.y, 0.25f, previousScale.y + 0.3f);
+        scaleCurveX.AddKey(0.5f, previousScale.x);
+        scaleCurveY.AddKey(0.5f, previousScale.y);
  
         AnimationClip animationClip = new AnimationClip();
         animationClip.legacy = true;
  
-        animationClip.SetCurve("", typeof(Transform), "localScale.x", scaleCurveOne);
-        animationClip.SetCurve("", typeof(Transform), "localScale.y", scaleCurveTwo);
+        animationClip.SetCurve("", typeof(Transform), "localScale.x", scaleCurveX);
+        animationClip.SetCurve("", typeof(Transform), "localScale.y", scaleCurveY);
  
  
         anim.AddClip(animationClip, "test");

@@ -81,7 +81,7 @@ public class MenuHandler : MonoBehaviour
 
     void Start()
     {
-        InitializSelection();
+        InitializeSelection();
         InitializeMusicAndSound();
 
         // Start hides every overlay. panel2p is not hidden here, so the two-player names show by
@@ -135,7 +135,7 @@ public class MenuHandler : MonoBehaviour
         }
     }
 
-    public void InitializSelection()
+    public void InitializeSelection()
     {
         // This runs on every Start, so the colour and player count chosen in an earlier visit are
         // reset to "R" and 2.

@@ -19,7 +19,7 @@ public class UIManager : MonoBehaviour
     public Vector3[] indicatersBasePositions;
     public SpriteRenderer[] dice, tempdice, tmepVirtualDice;
     /// <summary>
-    /// Filled only by PlayerColorSelction; stays all-null when the colour is "R" or unrecognised.
+    /// Filled only by PlayerColorSelection; stays all-null when the colour is "R" or unrecognised.
     /// </summary>
     SpriteRenderer[] virtualDice = new SpriteRenderer[4];
     public GameObject[] tempVirtualIndicater;
@@ -77,7 +77,7 @@ public class UIManager : MonoBehaviour
     {
         // Must run before the 2-player copy below, because it rewrites dice, tempdice,
         // playerIndicaters and tempplayerIndicaters for the chosen colour.
-        PlayerColorSelction();
+        PlayerColorSelection();
         if (PlayerPrefs.GetInt("NoOfPlayers") == 2)
         {
             // With two players the temp arrays take over, so the two remaining players sit in
@@ -529,10 +529,10 @@ public class UIManager : MonoBehaviour
     /// order the 2-player copy in Start expects. "R" and any other value leave the scene layout as
     /// it is.
     /// </summary>
-    public void PlayerColorSelction()
+    public void PlayerColorSelection()
     {
-        string PlayerChoosedColor = PlayerPrefs.GetString("PlayerColor");
-        switch (PlayerChoosedColor)
+        string playerChosenColor = PlayerPrefs.GetString("PlayerColor");
+        switch (playerChosenColor)
         {
             case "R":
                 break;
