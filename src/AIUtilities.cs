@@ -66,20 +66,16 @@ public class AIUtilities : MonoBehaviour {
         // can play it.
         Animation anim = goAnim.GetComponent<Animation>();
  
-        AnimationCurve scaleCurve;
- 
- 
         AnimationClip animationClip = new AnimationClip();
         animationClip.legacy = true;
-        Keyframe[] keys;
-        keys = new Keyframe[3];
+        Keyframe[] keys = new Keyframe[3];
         // Pulses the scale 0.8 → 1.2 → 0.8 over 0.5 s, so the object ends at 0.8, not at its
         // original scale.
         keys[0] = new Keyframe(0.0f, 0.8f);
         keys[1] = new Keyframe(0.25f, 1.2f);
         keys[2] = new Keyframe(0.5f, 0.8f);
        
-        scaleCurve = new AnimationCurve(keys);
+        AnimationCurve scaleCurve = new AnimationCurve(keys);
         animationClip.SetCurve("", typeof(Transform), "localScale.x", scaleCurve);
         animationClip.SetCurve("", typeof(Transform), "localScale.y", scaleCurve);
         // A new clip is added on every step.

@@ -504,16 +504,15 @@ public class MenuHandler : MonoBehaviour
     public void AnimationPopUpPanel(GameObject goAnim)
     {
         Animation anim = goAnim.GetComponent<Animation>();
-        AnimationCurve curve;
         AnimationClip clip = new AnimationClip();
         // The Animation component plays only clips marked legacy.
         clip.legacy = true;
         Keyframe[] keyFrames = new Keyframe[4];
         keyFrames[0] = new Keyframe(0.0f, 0.0f);
-        keyFrames[1] = new Keyframe(0.3f, 1.100f);
-        keyFrames[2] = new Keyframe(0.4f, 0.900f);
+        keyFrames[1] = new Keyframe(0.3f, 1.1f);
+        keyFrames[2] = new Keyframe(0.4f, 0.9f);
         keyFrames[3] = new Keyframe(0.5f, 1.0f);
-        curve = new AnimationCurve(keyFrames);
+        AnimationCurve curve = new AnimationCurve(keyFrames);
         clip.SetCurve("", typeof(Transform), "localScale.x", curve);
         clip.SetCurve("", typeof(Transform), "localScale.y", curve);
         anim.AddClip(clip, clip.name);

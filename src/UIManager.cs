@@ -646,7 +646,7 @@ public class UIManager : MonoBehaviour
     {
         float scalingFactor = 2f;
         Vector3 newScale = new Vector3(rectToAnimate.localScale.x + scalingFactor, rectToAnimate.localScale.y + scalingFactor, rectToAnimate.localScale.z + scalingFactor);
-        Vector3 originalScale = new Vector3(rectToAnimate.localScale.x, rectToAnimate.localScale.y, rectToAnimate.localScale.z);
+        Vector3 originalScale = rectToAnimate.localScale;
         rectToAnimate.localScale = newScale;
         // The ease runs on LeanTween's clock, so it may not follow timeScale.
         LeanTween.scale(rectToAnimate, originalScale, 1).setEase(LeanTweenType.easeInOutElastic);
@@ -678,14 +678,12 @@ public class UIManager : MonoBehaviour
         AnimationClip animationClip = new AnimationClip();
         animationClip.legacy = true;
  
-        AnimationCurve scaleCurve;
-        Keyframe[] keys;
-        keys = new Keyframe[4];
+        Keyframe[] keys = new Keyframe[4];
         keys[0] = new Keyframe(0.0f, 0.0f);
         keys[1] = new Keyframe(0.3f, 1.1f);
         keys[2] = new Keyframe(0.4f, 0.9f);
         keys[3] = new Keyframe(0.5f, 1.0f);
-        scaleCurve = new AnimationCurve(keys);
+        AnimationCurve scaleCurve = new AnimationCurve(keys);
         animationClip.SetCurve("", typeof(Transform), "localScale.x", scaleCurve);
         animationClip.SetCurve("", typeof(Transform), "localScale.y", scaleCurve);
         anim.AddClip(animationClip, animationClip.name);
