@@ -50,7 +50,7 @@ public class UIManager : MonoBehaviour
     string[] winStatus = { "Player 1 Won", "Player 2 Won", "Player 3 Won", "Player 4 Won" };
     List<int> winnerList = new List<int>();
     /// <summary>
-    /// Not read in the shown code.
+    /// Not read anywhere.
     /// </summary>
     int firstWinner = 11;
     /// <summary>
